@@ -1,0 +1,68 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace YahooSearch.Tests
+{
+    /// <summary>
+    /// Calls the library as a caller does, through the stub of Yahoo's two services.
+    /// </summary>
+    public class YahooSearchTests
+    {
+        static YahooSearchTests()
+        {
+            var stub = YahooStub.Start(new[] { "--urls", "http://127.0.0.1:0" });
+            WebRequest.DefaultWebProxy = new WebProxy(stub.Urls.First());
+        }
+
+        /// <summary>
+        /// Starts a call with a callback and gives the IAsyncResult that the callback is handed.
+        /// </summary>
+        static Task<IAsyncResult> Completed(Action<AsyncCallback> start)
+        {
+            var done = new TaskCompletionSource<IAsyncResult>();
+            start(done.SetResult);
+            return done.Task;
+        }
+
+        [Fact]
+        public async Task GeocodeGivesAKnownTownsPointAndRadius()
+        {
+            var geocode = new Geocode();
+            var iar = await Completed(callback => geocode.GetLatLonAsync("palo alto", callback));
+            double? lat = null, lon = null, radius = null;
+            geocode.GetLatLonAsyncProcess(iar, ref lat, ref lon, ref radius);
+            Assert.Equal(new double?[] { 37.4419, -122.1430, 3 }, new[] { lat, lon, radius });
+        }
+
+        [Fact]
+        public async Task GeocodeLeavesAllThreeNullForAnUnknownLocation()
+        {
+            var geocode = new Geocode();
+            var iar = await Completed(callback => geocode.GetLatLonAsync("Atlantis", callback));
+            double? lat = null, lon = null, radius = null;
+            geocode.GetLatLonAsyncProcess(iar, ref lat, ref lon, ref radius);
+            Assert.Equal(new double?[] { null, null, null }, new[] { lat, lon, radius });
+        }
+
+        [Fact]
+        public async Task SearchGivesTheMatchesInsideTheRadiusNearestFirst()
+        {
+            var search = new YahooSearch(37.4419, -122.1430, 3, "pizza");
+            var results = search.ProcessRestXmlLINQHttpResponse(await Completed(search.StartSearch));
+            Assert.Equal(new[] { "Palo Alto Pizza Co", "Howie's Artisan Pizza", "Terun Pizza" }, results.Select(r => r.Name));
+            Assert.Equal(results.Select(r => r.Name), results.Select(r => r.Description));
+            Assert.Equal(new[] { (37.4425, -122.1440), (37.4386, -122.1596), (37.4150, -122.1300) },
+                results.Select(r => (r.Latitude, r.Longitude)));
+        }
+
+        [Fact]
+        public async Task SearchGivesAnEmptyListWhenNothingMatches()
+        {
+            var search = new YahooSearch(37.4419, -122.1430, 3, "sushi");
+            Assert.Empty(search.ProcessRestXmlLINQHttpResponse(await Completed(search.StartSearch)));
+        }
+    }
+}
