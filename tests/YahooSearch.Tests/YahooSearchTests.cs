@@ -27,24 +27,16 @@ namespace YahooSearch.Tests
             return done.Task;
         }
 
-        [Fact]
-        public async Task GeocodeGivesAKnownTownsPointAndRadius()
+        [Theory]
+        [InlineData("palo alto", 37.4419, -122.1430, 3.0)]
+        [InlineData("Atlantis", null, null, null)]
+        public async Task GeocodeGivesTheTownsPointAndRadiusOrLeavesThemNull(string location, double? expectedLat, double? expectedLon, double? expectedRadius)
         {
             var geocode = new Geocode();
-            var iar = await Completed(callback => geocode.GetLatLonAsync("palo alto", callback));
+            var iar = await Completed(callback => geocode.GetLatLonAsync(location, callback));
             double? lat = null, lon = null, radius = null;
             geocode.GetLatLonAsyncProcess(iar, ref lat, ref lon, ref radius);
-            Assert.Equal(new double?[] { 37.4419, -122.1430, 3 }, new[] { lat, lon, radius });
-        }
-
-        [Fact]
-        public async Task GeocodeLeavesAllThreeNullForAnUnknownLocation()
-        {
-            var geocode = new Geocode();
-            var iar = await Completed(callback => geocode.GetLatLonAsync("Atlantis", callback));
-            double? lat = null, lon = null, radius = null;
-            geocode.GetLatLonAsyncProcess(iar, ref lat, ref lon, ref radius);
-            Assert.Equal(new double?[] { null, null, null }, new[] { lat, lon, radius });
+            Assert.Equal(new[] { expectedLat, expectedLon, expectedRadius }, new[] { lat, lon, radius });
         }
 
         [Fact]
