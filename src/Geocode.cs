@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.IO;
@@ -19,7 +20,7 @@ namespace YahooSearch
 		}
 		public void GetLatLonAsync(string Location, AsyncCallback callback)
 		{
-			string location = Location;
+			string location = Uri.EscapeDataString(Location);
 			string appkey = "YOUR_APP_ID";
 			string baseurl = string.Format("http://where.yahooapis.com/geocode?appid={0}&location={1}",appkey, location);
 			HttpWebRequest dbwReq = WebRequest.Create(baseurl) as HttpWebRequest;
@@ -44,9 +45,9 @@ namespace YahooSearch
 						  select new LocationResult
 						  {
 
-							  Latitude = Convert.ToDouble(result.Element("latitude").Value),
-							  Longitude = Convert.ToDouble(result.Element("longitude").Value),
-							  Radius =  Convert.ToDouble(result.Element("radius").Value),
+							  Latitude = Convert.ToDouble(result.Element("latitude").Value, CultureInfo.InvariantCulture),
+							  Longitude = Convert.ToDouble(result.Element("longitude").Value, CultureInfo.InvariantCulture),
+							  Radius =  Convert.ToDouble(result.Element("radius").Value, CultureInfo.InvariantCulture),
 						  };
 						   
 			List<LocationResult> locs = results.ToList<LocationResult>();

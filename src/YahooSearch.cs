@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.IO;
@@ -49,9 +50,9 @@ namespace YahooSearch
         /// <param name="iac">Async Callback method</param>
         public void StartSearch(AsyncCallback iac)
         {
-            object[] o = { Latitude, Longitude, Radius, appKey, Query };
+            object[] o = { Latitude, Longitude, Radius, appKey, Uri.EscapeDataString(Query) };
 
-            var searchUrl = String.Format(SearchUrl, o);
+            var searchUrl = String.Format(CultureInfo.InvariantCulture, SearchUrl, o);
             try
             {
                 HttpWebRequest dbwReq = WebRequest.Create(searchUrl) as HttpWebRequest;
@@ -88,8 +89,8 @@ namespace YahooSearch
 
                                   Name = result.Element(yahoolcl + "Title").Value,
                                   Description = result.Element(yahoolcl + "Title").Value,
-                                  Latitude = Convert.ToDouble(result.Element(yahoolcl + "Latitude").Value),
-                                  Longitude = Convert.ToDouble(result.Element(yahoolcl + "Longitude").Value),
+                                  Latitude = Convert.ToDouble(result.Element(yahoolcl + "Latitude").Value, CultureInfo.InvariantCulture),
+                                  Longitude = Convert.ToDouble(result.Element(yahoolcl + "Longitude").Value, CultureInfo.InvariantCulture),
                               };
                 
                 return results.ToList<SearchResult>();

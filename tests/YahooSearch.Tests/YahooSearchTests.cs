@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
@@ -28,10 +29,12 @@ namespace YahooSearch.Tests
         }
 
         [Theory]
-        [InlineData("palo alto", 37.4419, -122.1430, 3.0)]
-        [InlineData("Atlantis", null, null, null)]
-        public async Task GeocodeGivesTheTownsPointAndRadiusOrLeavesThemNull(string location, double? expectedLat, double? expectedLon, double? expectedRadius)
+        [InlineData("palo alto", "en-US", 37.4419, -122.1430, 3.0)]
+        [InlineData("palo alto", "de-DE", 37.4419, -122.1430, 3.0)]
+        [InlineData("Atlantis", "en-US", null, null, null)]
+        public async Task GeocodeGivesTheTownsPointAndRadiusOrLeavesThemNull(string location, string culture, double? expectedLat, double? expectedLon, double? expectedRadius)
         {
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
             var geocode = new Geocode();
             var iar = await Completed(callback => geocode.GetLatLonAsync(location, callback));
             double? lat = null, lon = null, radius = null;
@@ -39,9 +42,12 @@ namespace YahooSearch.Tests
             Assert.Equal(new[] { expectedLat, expectedLon, expectedRadius }, new[] { lat, lon, radius });
         }
 
-        [Fact]
-        public async Task SearchGivesTheMatchesInsideTheRadiusNearestFirst()
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("de-DE")]
+        public async Task SearchGivesTheMatchesInsideTheRadiusNearestFirst(string culture)
         {
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
             var search = new YahooSearch(37.4419, -122.1430, 3, "pizza");
             var results = search.ProcessRestXmlLINQHttpResponse(await Completed(search.StartSearch));
             Assert.Equal(new[] { "Palo Alto Pizza Co", "Howie's Artisan Pizza", "Terun Pizza" }, results.Select(r => r.Name));
@@ -50,10 +56,12 @@ namespace YahooSearch.Tests
                 results.Select(r => (r.Latitude, r.Longitude)));
         }
 
-        [Fact]
-        public async Task SearchGivesAnEmptyListWhenNothingMatches()
+        [Theory]
+        [InlineData("sushi")]
+        [InlineData("pizza & beer")]
+        public async Task SearchGivesAnEmptyListWhenNothingMatches(string query)
         {
-            var search = new YahooSearch(37.4419, -122.1430, 3, "sushi");
+            var search = new YahooSearch(37.4419, -122.1430, 3, query);
             Assert.Empty(search.ProcessRestXmlLINQHttpResponse(await Completed(search.StartSearch)));
         }
     }
