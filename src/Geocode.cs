@@ -53,9 +53,9 @@ namespace YahooSearch
 			List<LocationResult> locs = results.ToList<LocationResult>();
 			if (locs.Count > 0)
 			{
-                Lat= (double?)locs[0].Latitude;
-                Lon = (double?)locs[0].Longitude;
-                radiusMiles = (double?)locs[0].Radius;
+                Lat = locs[0].Latitude;
+                Lon = locs[0].Longitude;
+                radiusMiles = locs[0].Radius;
 			}
 		}
 	}
