@@ -50,9 +50,7 @@ namespace YahooSearch
         /// <param name="iac">Async Callback method</param>
         public void StartSearch(AsyncCallback iac)
         {
-            object[] o = { Latitude, Longitude, Radius, appKey, Uri.EscapeDataString(Query) };
-
-            var searchUrl = String.Format(CultureInfo.InvariantCulture, SearchUrl, o);
+            var searchUrl = String.Format(CultureInfo.InvariantCulture, SearchUrl, Latitude, Longitude, Radius, appKey, Uri.EscapeDataString(Query));
             try
             {
                 HttpWebRequest dbwReq = WebRequest.Create(searchUrl) as HttpWebRequest;
